@@ -8,13 +8,13 @@ public class Asteroid : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         m_Vitals   = this.gameObject.GetComponent<VitalsModule>();
-        // The random rotation is stored but never applied.
+        // A random spin, applied each frame in Update.
         m_Rotation = new Vector3(Random.Range(0f, 1f), Random.Range(0f, 1f), Random.Range(0f, 1f));
 	}
 	
 	// Update is called once per frame
 	void Update () {
-
+        transform.Rotate(m_Rotation);
     }
 
     void OnDamageDealt(float Dmg) {

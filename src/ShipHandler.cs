@@ -40,12 +40,12 @@ public class ShipHandler : MonoBehaviour {
         
         AttachableBlock[] m_Blocks = go.GetComponentsInChildren<AttachableBlock>();
 
+        m_SerializedShip.Clear();
         foreach (AttachableBlock ab in m_Blocks)
         {
             Debug.Log("SerializedBlock: " + ab.transform.position + " - " + ab.transform.rotation + " - " + ab.GetBlockTypeEnum());
-            // Position is stored relative to the parent, but rotation is stored in world space.
-            // Blocks are appended, so a second save adds to the blocks already held.
-            m_SerializedShip.Add(new SerializedBlock { Position = ab.transform.localPosition, Rotation = ab.transform.rotation, BlockType = ab.GetBlockTypeEnum() });
+            // Position and rotation are stored relative to the parent; a save replaces the blocks held.
+            m_SerializedShip.Add(new SerializedBlock { Position = ab.transform.localPosition, Rotation = ab.transform.localRotation, BlockType = ab.GetBlockTypeEnum() });
             Debug.Log("SerializedShip#: " + m_SerializedShip.Count); 
         }
 

@@ -24,7 +24,7 @@ public class Timer {
     }
 
     public void SetTick(float Tick) {
-        // This divides by 1000, giving a different unit from the constructor's tick.
-        m_Tick = Tick / 1000;
+        // In milliseconds, as the constructor's tick.
+        m_Tick = Tick;
     }
 }

@@ -105,7 +105,7 @@ public class UtilityRadar : MonoBehaviour {
             Color defColor      = GUI.color;
             GUI.color           = new Color (1, 1, 1, Transparency); 
 
-            Vector2 Pos_        = new Vector2((int)(mapCenter.x + radarX), (int)(mapCenter.y + radarY));
+            Vector2 Pos_        = new Vector2((int)(mapCenter.x + radarX), (int)(mapCenter.y - radarY));
             // The line joins the blip's plane position to its raised icon, showing height; screen
             // y grows downward, so height is subtracted.
             Vector2 Pos2_       = new Vector2((int)(mapCenter.x + radarX), (int)(mapCenter.y - radarY - VertDistance * mapScale));

@@ -22,16 +22,17 @@ public abstract class GameTest {
     }
 
     // What a scene holds for one player: the background camera and a started ShipHandler with view id 1,
-    // which has saved a ship built from blocks (one a unit apart along x, unturned) as the ship editor does.
+    // which has saved a ship built from blocks (a unit apart along x, unturned) in the ship editor, then left it.
     protected static ShipHandler Player(params BlockTypes[] types) {
         new GameObject("SpaceCamera").AddComponent<SU_SpaceSceneCamera>();
         GameObject go = new GameObject("ShipHandler");
         go.AddComponent<PhotonView>().viewID = 1;
         ShipHandler handler = go.AddComponent<ShipHandler>();
-        Frames(1);
         GameObject root = new GameObject("Ship");
         for (int i = 0; i < types.Length; i++) { Block(root, types[i], new Vector3(i, 0, 0), Quaternion.identity); }
         handler.SaveShip(root);
+        Object.Destroy(root);
+        Frames(1);
         return handler;
     }
 

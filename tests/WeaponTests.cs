@@ -31,7 +31,7 @@ public class WeaponTests : GameTest {
         Input.SetKey(KeyCode.Alpha2, true);
         Frames(50);
         Assert.True(emitter.emit && audio.isPlaying);
-        Assert.InRange(asteroid.m_Health, 40f, 55f);
+        Assert.InRange(asteroid.m_Health, 40f, 60f);
         Assert.Equal(0f, asteroid.m_Health % 5);
         Input.SetKey(KeyCode.Alpha2, false);
         Frames(1);

@@ -5,9 +5,9 @@ using UnityEngine;
 /// </summary>
 public class AttachableBlock : MonoBehaviour {
 
-    public BlockTypes m_BlockType;
+	public BlockTypes m_BlockType;
 
-    public BlockTypes GetBlockTypeEnum() {
-        return m_BlockType;
-    }
+	public BlockTypes GetBlockTypeEnum() {
+		return m_BlockType;
+	}
 }

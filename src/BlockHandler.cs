@@ -5,9 +5,9 @@ using UnityEngine;
 /// </summary>
 public class BlockHandler {
 
-    public static readonly BlockHandler Instance = new BlockHandler();
+	public static readonly BlockHandler Instance = new BlockHandler();
 
-    public GameObject GetBlockGO(BlockTypes type) {
-        return Resources.Load("Blocks/" + type, typeof(GameObject)) as GameObject;
-    }
+	public GameObject GetBlockGO(BlockTypes type) {
+		return Resources.Load("Blocks/" + type, typeof(GameObject)) as GameObject;
+	}
 }

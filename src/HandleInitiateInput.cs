@@ -6,14 +6,14 @@ using UnityEngine;
 /// </summary>
 public class HandleInitiateInput : MonoBehaviour {
 
-    void Update() {
-        foreach (ControlGroups group in System.Enum.GetValues(typeof(ControlGroups))) {
-            if (Input.GetKeyDown(KeyCode.Alpha1 + (int)group)) {
-                BroadcastMessage("Initiate", group, SendMessageOptions.DontRequireReceiver);
-            }
-            if (Input.GetKeyUp(KeyCode.Alpha1 + (int)group)) {
-                BroadcastMessage("Halt", group, SendMessageOptions.DontRequireReceiver);
-            }
-        }
-    }
+	void Update() {
+		foreach (ControlGroups group in System.Enum.GetValues(typeof(ControlGroups))) {
+			if (Input.GetKeyDown(KeyCode.Alpha1 + (int)group)) {
+				BroadcastMessage("Initiate", group, SendMessageOptions.DontRequireReceiver);
+			}
+			if (Input.GetKeyUp(KeyCode.Alpha1 + (int)group)) {
+				BroadcastMessage("Halt", group, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+	}
 }

@@ -5,9 +5,9 @@ using UnityEngine;
 /// </summary>
 public class KeyboardMovement : MonoBehaviour {
 
-    public float m_Speed = 10f;
+	public float m_Speed = 10f;
 
-    void Update() {
-        transform.Translate(new Vector3(Input.GetAxis("Horizontal"), 0, Input.GetAxis("Vertical")) * m_Speed * Time.deltaTime);
-    }
+	void Update() {
+		transform.Translate(new Vector3(Input.GetAxis("Horizontal"), 0, Input.GetAxis("Vertical")) * m_Speed * Time.deltaTime);
+	}
 }

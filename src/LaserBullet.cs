@@ -5,20 +5,20 @@ using UnityEngine;
 /// </summary>
 public class LaserBullet : MonoBehaviour {
 
-    public float m_Speed  = 50f;
-    public float m_Damage = 10f;
-    Vector3 m_Direction;
+	public float m_Speed  = 50f;
+	public float m_Damage = 10f;
+	Vector3 m_Direction;
 
-    public void SetDirection(Vector3 dir) {
-        m_Direction = dir.normalized;
-    }
+	public void SetDirection(Vector3 dir) {
+		m_Direction = dir.normalized;
+	}
 
-    void Update() {
-        transform.position += m_Direction * m_Speed * Time.deltaTime;
-    }
+	void Update() {
+		transform.position += m_Direction * m_Speed * Time.deltaTime;
+	}
 
-    void OnCollisionEnter(Collision col) {
-        col.gameObject.SendMessage("ApplyDamage", m_Damage);
-        Destroy(gameObject);
-    }
+	void OnCollisionEnter(Collision col) {
+		col.gameObject.SendMessage("ApplyDamage", m_Damage);
+		Destroy(gameObject);
+	}
 }

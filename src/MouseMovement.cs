@@ -5,9 +5,9 @@ using UnityEngine;
 /// </summary>
 public class MouseMovement : MonoBehaviour {
 
-    public float m_Sensitivity = 2f;
+	public float m_Sensitivity = 2f;
 
-    void Update() {
-        transform.Rotate(new Vector3(-Input.GetAxis("Mouse Y"), Input.GetAxis("Mouse X"), 0) * m_Sensitivity);
-    }
+	void Update() {
+		transform.Rotate(new Vector3(-Input.GetAxis("Mouse Y"), Input.GetAxis("Mouse X"), 0) * m_Sensitivity);
+	}
 }

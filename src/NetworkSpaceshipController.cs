@@ -5,5 +5,5 @@ using UnityEngine;
 /// </summary>
 public class NetworkSpaceshipController : MonoBehaviour {
 
-    public GameObject m_SpaceshipCamera;
+	public GameObject m_SpaceshipCamera;
 }

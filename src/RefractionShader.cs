@@ -5,9 +5,9 @@ using UnityEngine;
 /// </summary>
 public class RefractionShader : MonoBehaviour {
 
-    public float m_Distortion;
+	public float m_Distortion;
 
-    void Update() {
-        renderer.material.SetFloat("_Distortion", m_Distortion);
-    }
+	void Update() {
+		renderer.material.SetFloat("_Distortion", m_Distortion);
+	}
 }

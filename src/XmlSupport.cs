@@ -6,9 +6,9 @@ using System.Xml.Serialization;
 /// </summary>
 public class XmlSupport {
 
-    public static string SerializeXml(object obj) {
-        StringWriter writer = new StringWriter();
-        new XmlSerializer(obj.GetType()).Serialize(writer, obj);
-        return writer.ToString();
-    }
+	public static string SerializeXml(object obj) {
+		StringWriter writer = new StringWriter();
+		new XmlSerializer(obj.GetType()).Serialize(writer, obj);
+		return writer.ToString();
+	}
 }

@@ -3,12 +3,12 @@
 using UnityEngine;
 
 public class SU_CameraFollow : MonoBehaviour {
-    public Transform target;
-    public float distance = 10f, height = 3f;
+	public Transform target;
+	public float distance = 10f, height = 3f;
 
-    void LateUpdate() {
-        if (!target) { return; }
-        transform.position = target.position - target.forward * distance + target.up * height;
-        transform.LookAt(target.position);
-    }
+	void LateUpdate() {
+		if (!target) { return; }
+		transform.position = target.position - target.forward * distance + target.up * height;
+		transform.LookAt(target.position);
+	}
 }

@@ -3,11 +3,11 @@
 using UnityEngine;
 
 public class SU_SpaceSceneCamera : MonoBehaviour {
-    Camera m_Camera;
+	Camera m_Camera;
 
-    public void SetCamera(Camera cam) { m_Camera = cam; }
+	public void SetCamera(Camera cam) { m_Camera = cam; }
 
-    void LateUpdate() {
-        if (m_Camera) { transform.rotation = m_Camera.transform.rotation; }
-    }
+	void LateUpdate() {
+		if (m_Camera) { transform.rotation = m_Camera.transform.rotation; }
+	}
 }

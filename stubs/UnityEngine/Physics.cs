@@ -61,12 +61,14 @@ public static class Physics {
 	// and did not in the last frame; each side hears of it on its body's object, else the collider's.
 	internal static void Contacts(World world) {
 		List<MeshCollider> all = Colliders(world);
+		Rigidbody[] bodies = all.ConvertAll(Body).ToArray();
+		Bounds[] boxes = all.ConvertAll(Box).ToArray();
 		HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 		for (int i = 0; i < all.Count; i++) {
 			for (int j = i + 1; j < all.Count; j++) {
 				MeshCollider a = all[i], b = all[j];
-				Rigidbody ra = Body(a), rb = Body(b);
-				Bounds boxA = Box(a), boxB = Box(b);
+				Rigidbody ra = bodies[i], rb = bodies[j];
+				Bounds boxA = boxes[i], boxB = boxes[j];
 				if ((ra == null && rb == null) || ra == rb || !boxA.Intersects(boxB)) { continue; }
 				touching.Add((a, b));
 				if (world.m_Touching.Contains((a, b))) { continue; }
@@ -102,8 +104,9 @@ public static class Physics {
 	}
 
 	static Bounds Box(MeshCollider c) {
-		Bounds local = c.mesh.bounds, box = new Bounds(c.transform.TransformPoint(local.center), Vector3.zero);
-		for (int i = 0; i < 8; i++) { box.Encapsulate(c.transform.TransformPoint(local.center + Vector3.Scale(local.extents, Mesh.Corner(i)))); }
+		Matrix4x4 toWorld = c.transform.localToWorldMatrix;
+		Bounds local = c.mesh.bounds, box = new Bounds(toWorld.MultiplyPoint3x4(local.center), Vector3.zero);
+		for (int i = 0; i < 8; i++) { box.Encapsulate(toWorld.MultiplyPoint3x4(local.center + Vector3.Scale(local.extents, Mesh.Corner(i)))); }
 		return box;
 	}
 }

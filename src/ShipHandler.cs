@@ -130,6 +130,9 @@ public class ShipHandler : MonoBehaviour {
         m_RadGO = Instantiate(Resources.Load("Objects/Radar", typeof(GameObject))) as GameObject;
         m_RadGO.GetComponentInChildren<RadarSystem>().StartMe(playerShip);
         m_RadGO.GetComponentInChildren<RadarSystem>().AddRadarBlip(playerShip, Color.green, 0.2f);
+        foreach (NetworkMovement remote in FindObjectsOfType(typeof(NetworkMovement))) {
+            m_RadGO.GetComponentInChildren<RadarSystem>().AddRadarBlip(remote.gameObject, Color.yellow, 0.1f);
+        }
 
         // The layout goes out as XML text bytes and is decoded with the same Encoding.Default in
         // NetworkReceiveShip, so both ends must use the same encoding.
@@ -173,7 +176,10 @@ public class ShipHandler : MonoBehaviour {
         loadShip.BroadcastMessage("CreateCloakMesh");
         loadShip.BroadcastMessage("CreateShieldMesh");
         // Remote ships show as smaller yellow blips. The local ship shows as a green blip.
-        m_RadGO.GetComponentInChildren<RadarSystem>().AddRadarBlip(loadShip, Color.yellow, 0.1f);
+        // A ship received before the player's own radar exists gets its blip in NetworkCreateSelf.
+        if (m_RadGO != null) {
+            m_RadGO.GetComponentInChildren<RadarSystem>().AddRadarBlip(loadShip, Color.yellow, 0.1f);
+        }
 
         return loadShip;
     }

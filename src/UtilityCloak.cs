@@ -91,6 +91,7 @@ public class UtilityCloak : MonoBehaviour {
         C_CloakMeshR.renderer.materials[0].SetFloat("_Cutoff", 1f);
         C_CloakShaderRef.m_Distortion         = 0;
 		C_CloakMeshR.renderer.enabled         = false;
+        C_CloakMeshC.enabled                  = false;
         Debug.Log("CloakGO_: " + m_CloakGO.transform.position);
 	}
 
@@ -115,6 +116,7 @@ public class UtilityCloak : MonoBehaviour {
             yield return null;
         }
         C_CloakMeshR.renderer.enabled = false;
+        C_CloakMeshC.enabled = false;
         m_Raised = false;
         C_CloakShaderRef.m_Distortion   = 0f;
     }
@@ -123,6 +125,7 @@ public class UtilityCloak : MonoBehaviour {
         Debug.Log("Disable Renderer: " + m_CloakGO.transform.parent.gameObject.name);
         // Starts with the cloak visible and undistorted before fading it in.
         C_CloakMeshR.renderer.enabled   = true;
+        C_CloakMeshC.enabled            = true;
         C_CloakShaderRef.m_Distortion   = 0f;
         float Alpha = C_CloakMeshR.renderer.materials[0].GetFloat("_Cutoff");
         while (Alpha > 0 && !m_Raised) {

@@ -75,6 +75,7 @@ public class UtilityShield : MonoBehaviour {
         // Cutoff 1 starts the shield fully cut away.
         C_ShieldMeshR.renderer.material.SetFloat("_Cutoff", 1f);
 		C_ShieldMeshR.renderer.enabled                = false;
+        C_ShieldMeshC.enabled                         = false;
         Debug.Log("ShieldGO_: " + m_ShieldGO.transform.position);
 	}
 
@@ -88,11 +89,13 @@ public class UtilityShield : MonoBehaviour {
             yield return null;
         }
         C_ShieldMeshR.renderer.enabled = false;
+        C_ShieldMeshC.enabled = false;
         m_Raised = false;
     }
 
     IEnumerator RaiseShield() {
         C_ShieldMeshR.renderer.enabled = true;
+        C_ShieldMeshC.enabled = true;
         float Alpha = C_ShieldMeshR.renderer.material.GetFloat("_Cutoff");
         // Raising fades from the current cutoff at 0.2 per second, about five seconds from hidden.
         while (Alpha > 0 && !m_Raised) {

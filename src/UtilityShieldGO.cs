@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Placed on the shield object; adds a light at the first contact point of each hit.
+/// Placed on the shield object; adds a light for a second at the first contact point of each hit.
 /// </summary>
 public class UtilityShieldGO : MonoBehaviour {
 
@@ -26,5 +26,6 @@ public class UtilityShieldGO : MonoBehaviour {
         shieldEffect.transform.position = pos;
         // Parented to the shield, so the light moves with it.
         shieldEffect.transform.parent = this.transform;
+        Destroy(shieldEffect, 1f);
     }
 }

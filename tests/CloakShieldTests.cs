@@ -14,8 +14,13 @@ public class CloakShieldTests : GameTest {
 		GameObject ship = first.objects.Find(go => go.name == "LoadedSpaceship");
 		GameObject copy = second.objects.FindLast(go => go.name == "LoadedSpaceship");
 		RefractionShader cloak = ship.GetComponentInChildren<RefractionShader>();
+		RaycastHit hit;
+		// Beside the ship, through the cloak's wider box: it takes hits only while it is up.
+		Vector3 beside = new Vector3(-1.8f, 0, -10);
+		Assert.False(Physics.Raycast(beside, Vector3.forward, out hit, 20));
 		Press(KeyCode.Alpha3);
 		Frames(250);
+		Assert.True(Physics.Raycast(beside, Vector3.forward, out hit, 20));
 		foreach (GameObject s in new[] { ship, copy }) { Assert.False(s.GetComponent<MeshRenderer>().enabled); }
 		Assert.Equal(1f, cloak.renderer.material.GetFloat("_Cutoff"), 1);
 		Assert.True(cloak.renderer.material.GetFloat("_Distortion") > 0);
@@ -42,17 +47,20 @@ public class CloakShieldTests : GameTest {
 
 	[Fact]
 	public void HitOnTheShieldLightsUpWhereItStruck() {
-		GameObject ship = Player(BlockTypes.Shield).LoadShip();
-		Press(KeyCode.Alpha4);
-		Frames(260);
+		UtilityShieldGO shield = Player(BlockTypes.Shield).LoadShip().GetComponentInChildren<UtilityShieldGO>();
 		GameObject body = new GameObject("Body");
 		body.AddComponent<Rigidbody>();
 		body.AddComponent<MeshCollider>().mesh = (Mesh)Resources.Load("Meshes/Body", typeof(Mesh));
-		body.transform.position = new Vector3(0, 0, -20);
-		Frames(1);
-		body.transform.position = new Vector3(0, 0, -1);
-		Frames(1);
-		Light light = ship.GetComponentInChildren<UtilityShieldGO>().GetComponentInChildren<Light>();
-		Near(new Vector3(0, 0, -0.875f), light.transform.position);
+		foreach (bool raised in new[] { false, true }) {
+			body.transform.position = new Vector3(0, 0, -20);
+			if (raised) { Press(KeyCode.Alpha4); }
+			Frames(260);
+			body.transform.position = new Vector3(0, 0, -1);
+			Frames(1);
+			Assert.Equal(raised, shield.GetComponentInChildren<Light>() != null);
+		}
+		Near(new Vector3(0, 0, -0.875f), shield.GetComponentInChildren<Light>().transform.position);
+		Frames(60);
+		Assert.Null(shield.GetComponentInChildren<Light>());
 	}
 }

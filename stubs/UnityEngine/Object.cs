@@ -8,7 +8,8 @@ using System.Reflection;
 namespace UnityEngine;
 
 public class Object {
-	internal bool m_Destroyed, m_Pending;
+	internal bool m_Destroyed;
+	internal float m_DestroyAt = float.MaxValue;
 	public virtual string name { get; set; }
 	internal virtual bool Alive { get { return !m_Destroyed; } }
 	static bool Live(Object o) { return !ReferenceEquals(o, null) && o.Alive; }
@@ -16,7 +17,12 @@ public class Object {
 	public static bool operator ==(Object a, Object b) { return Live(a) || Live(b) ? ReferenceEquals(a, b) : true; }
 	public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-	public static void Destroy(Object obj) { obj.m_Pending = true; }
+	public static void Destroy(Object obj, float t = 0) { obj.m_DestroyAt = Time.time + t; }
+	public static Object[] FindObjectsOfType(Type type) {
+		List<Object> all = new List<Object>();
+		foreach (GameObject go in World.current.objects) { all.AddRange(go.m_Components.FindAll(type.IsInstanceOfType)); }
+		return all.ToArray();
+	}
 	public static void DontDestroyOnLoad(Object target) { }
 	public static Object Instantiate(Object original) {
 		Transform t = ((GameObject)original).transform;

@@ -4,7 +4,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine;
 
-public class Collider : Component { }
+public class Collider : Component {
+	public bool enabled = true;
+}
 
 public class MeshCollider : Collider {
 	public Mesh mesh;
@@ -99,7 +101,7 @@ public static class Physics {
 
 	static List<MeshCollider> Colliders(World world) {
 		List<MeshCollider> all = new List<MeshCollider>();
-		foreach (GameObject go in world.objects) { all.AddRange(System.Array.FindAll(go.GetComponents<MeshCollider>(), c => c.mesh != null)); }
+		foreach (GameObject go in world.objects) { all.AddRange(System.Array.FindAll(go.GetComponents<MeshCollider>(), c => c.mesh != null && c.enabled)); }
 		return all;
 	}
 

@@ -65,7 +65,7 @@ public class World {
 		drawn.Clear();
 		Run(scripts, "OnGUI");
 		foreach (GameObject go in objects.ToArray()) {
-			if (go.m_Pending && !go.m_Destroyed) { go.Remove(); }
+			if (go.m_DestroyAt <= s_Time && !go.m_Destroyed) { go.Remove(); }
 		}
 		m_LastKeys = new HashSet<KeyCode>(m_Keys);
 	}

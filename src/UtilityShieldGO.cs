@@ -17,13 +17,11 @@ public class UtilityShieldGO : MonoBehaviour {
 
     public void OnCollisionEnter(Collision col) {
         Debug.Log("Collision Detected: " + this.name);
-        // Only the first contact is used; the computed rotation is not applied.
+        // Only the first contact is used.
         ContactPoint contact = col.contacts[0];
-        Quaternion rot              = Quaternion.FromToRotation(Vector3.up, contact.normal);
-        Vector3 pos                 = contact.point;
         GameObject shieldEffect     = new GameObject("EnergyHit");
-        Light SecShieldLight        = shieldEffect.AddComponent<Light>();
-        shieldEffect.transform.position = pos;
+        shieldEffect.AddComponent<Light>();
+        shieldEffect.transform.position = contact.point;
         // Parented to the shield, so the light moves with it.
         shieldEffect.transform.parent = this.transform;
         Destroy(shieldEffect, 1f);

@@ -38,10 +38,10 @@ public class ShipHandler : MonoBehaviour {
     public bool SaveShip(GameObject go)
     {
         
-        AttachableBlock[] m_Blocks = go.GetComponentsInChildren<AttachableBlock>();
+        AttachableBlock[] blocks = go.GetComponentsInChildren<AttachableBlock>();
 
         m_SerializedShip.Clear();
-        foreach (AttachableBlock ab in m_Blocks)
+        foreach (AttachableBlock ab in blocks)
         {
             Debug.Log("SerializedBlock: " + ab.transform.position + " - " + ab.transform.rotation + " - " + ab.GetBlockTypeEnum());
             // Position and rotation are stored relative to the parent; a save replaces the blocks held.
@@ -66,14 +66,14 @@ public class ShipHandler : MonoBehaviour {
 
         Debug.Log("SerializedShip#: " + m_SerializedShip.Count); 
 
-        foreach (SerializedBlock ab in m_SerializedShip)
+        foreach (SerializedBlock block in m_SerializedShip)
         {
-            Debug.Log("Loading SerializedBlock: " + ab.Position + " - " + ab.Rotation + " - " + ab.BlockType);
+            Debug.Log("Loading SerializedBlock: " + block.Position + " - " + block.Rotation + " - " + block.BlockType);
             // Spawns the block with its stored rotation, then parents it and sets its local
             // position, so it sits at its saved offset from the ship's root.
-            GameObject go = Instantiate(BlockHandler.Instance.GetBlockGO(ab.BlockType), Vector3.zero, ab.Rotation) as GameObject;
+            GameObject go = Instantiate(BlockHandler.Instance.GetBlockGO(block.BlockType), Vector3.zero, block.Rotation) as GameObject;
             go.transform.parent = loadShip.transform;
-            go.transform.localPosition = ab.Position;
+            go.transform.localPosition = block.Position;
         }
 
         // Combines the meshes only after every block is a child of the ship.
@@ -136,10 +136,10 @@ public class ShipHandler : MonoBehaviour {
 
         // The layout goes out as XML text bytes and is decoded with the same Encoding.Default in
         // NetworkReceiveShip, so both ends must use the same encoding.
-        byte[] UTF8byte = Encoding.Default.GetBytes(XmlSupport.SerializeXml(m_SerializedShip));
+        byte[] xmlBytes = Encoding.Default.GetBytes(XmlSupport.SerializeXml(m_SerializedShip));
         // Send this only after m_RadGO exists: receivers add the remote ship to their own radar
         // through m_RadGO, which is created only in NetworkCreateSelf.
-        m_View.RPC("NetworkReceiveShip",PhotonTargets.OthersBuffered, new object[] { UTF8byte,pv.viewID}); 
+        m_View.RPC("NetworkReceiveShip",PhotonTargets.OthersBuffered, new object[] { xmlBytes,pv.viewID}); 
 
     }
 
@@ -164,12 +164,12 @@ public class ShipHandler : MonoBehaviour {
 
         Debug.Log("SerializedShip#: " + Blocks.Count);
 
-        foreach (SerializedBlock ab in Blocks)
+        foreach (SerializedBlock block in Blocks)
         {
-            Debug.Log("Loading SerializedBlock: " + ab.Position + " - " + ab.Rotation + " - " + ab.BlockType);
-            GameObject go = Instantiate(BlockHandler.Instance.GetBlockGO(ab.BlockType), Vector3.zero, ab.Rotation) as GameObject;
+            Debug.Log("Loading SerializedBlock: " + block.Position + " - " + block.Rotation + " - " + block.BlockType);
+            GameObject go = Instantiate(BlockHandler.Instance.GetBlockGO(block.BlockType), Vector3.zero, block.Rotation) as GameObject;
             go.transform.parent = loadShip.transform;
-            go.transform.localPosition = ab.Position;
+            go.transform.localPosition = block.Position;
         }
 
         cb.CreateMesh();
@@ -207,25 +207,22 @@ public class ShipHandler : MonoBehaviour {
         settings.ProhibitDtd = true;
         settings.XmlResolver = null;
 
-        List<SerializedBlock> go;
+        List<SerializedBlock> blocks;
         using (XmlReader reader = XmlReader.Create(new StringReader(str), settings))
         {
-            go = SerializerObj.Deserialize(reader) as List<SerializedBlock>;
+            blocks = SerializerObj.Deserialize(reader) as List<SerializedBlock>;
         }
 
 
 
-        GameObject playerShip = NetworkCreateShip(go);
+        GameObject playerShip = NetworkCreateShip(blocks);
         PhotonView pv = playerShip.AddComponent<PhotonView>();
         pv.viewID = ViewID;
         pv.observed = playerShip.GetComponent<NetworkSyncPosition>();
         pv.synchronization = ViewSynchronization.ReliableDeltaCompressed;
 
-         Vector3 pos;
         // Offsets the remote ship by up to 10 units on each axis from where it was built.
-        pos = new Vector3(UnityEngine.Random.Range(-10f,10f),UnityEngine.Random.Range(-10f,10f),UnityEngine.Random.Range(-10f,10f));
-
-        playerShip.transform.position += pos;
+        playerShip.transform.position += new Vector3(UnityEngine.Random.Range(-10f,10f),UnityEngine.Random.Range(-10f,10f),UnityEngine.Random.Range(-10f,10f));
 
 
     }

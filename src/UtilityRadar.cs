@@ -50,8 +50,8 @@ public class UtilityRadar : MonoBehaviour {
             foreach (RComp RC in RadaObjects) {
                 // Searches by tag on every GUI event, so cost grows with tag count and object
                 // count.
-                GameObject[] level = GameObject.FindGameObjectsWithTag(RC.TagName) as GameObject[];
-                foreach (GameObject go in level) {
+                GameObject[] tagged = GameObject.FindGameObjectsWithTag(RC.TagName);
+                foreach (GameObject go in tagged) {
                     drawBlip(go, RC.OnRadar);
                 }
             }
@@ -105,12 +105,12 @@ public class UtilityRadar : MonoBehaviour {
             Color defColor      = GUI.color;
             GUI.color           = new Color (1, 1, 1, Transparency); 
 
-            Vector2 Pos_        = new Vector2((int)(mapCenter.x + radarX), (int)(mapCenter.y - radarY));
+            Vector2 planePos    = new Vector2((int)(mapCenter.x + radarX), (int)(mapCenter.y - radarY));
             // The line joins the blip's plane position to its raised icon, showing height; screen
             // y grows downward, so height is subtracted.
-            Vector2 Pos2_       = new Vector2((int)(mapCenter.x + radarX), (int)(mapCenter.y - radarY - VertDistance * mapScale));
+            Vector2 iconPos     = new Vector2((int)(mapCenter.x + radarX), (int)(mapCenter.y - radarY - VertDistance * mapScale));
 
-            Drawing.DrawLine(Pos_, Pos2_, new Color(1,1,1f,Transparency), 2f);
+            Drawing.DrawLine(planePos, iconPos, new Color(1,1,1f,Transparency), 2f);
             GUI.DrawTexture(new Rect((int)(mapCenter.x + radarX - (scale / 2)), (int)(mapCenter.y - radarY - VertDistance * mapScale - (scale / 2)), scale, scale), aTexture);
             GUI.color           = defColor;
         }
